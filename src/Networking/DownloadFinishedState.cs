@@ -1,0 +1,10 @@
+namespace Lorvalor.Client.Common.Shared.Networking
+{
+    public class DownloadFinishedState : DownloadState
+    {
+        public DownloadFinishedState()
+        {
+            IsFinished = true;
+        }
+    }
+}

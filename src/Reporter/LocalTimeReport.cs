@@ -1,0 +1,12 @@
+using System;
+using System.ComponentModel;
+
+namespace Lorvalor.Client.Common.Shared.Reporter
+{
+[Serializable]
+[ImmutableObject(false)]
+public class LocalTimeReport
+{
+	public TimeSpan? Deviation { get; set; }
+}
+}
