@@ -52,7 +52,7 @@ namespace Lorvalor.Client.Common.Shared.Helpers
             return Equals(a, b);
         }
 
-        private void SystemEventsOnDisplaySettingsChanged(object sender, EventArgs eventArgs)
+        private void SystemEventsOnDisplaySettingsChanged(object sender, System.EventArgs eventArgs)
         {
             if (!GlobalSettings.Instance.RestartOnScreenResolutionChange) return;
             var newScreen = General.Instance.Screens;

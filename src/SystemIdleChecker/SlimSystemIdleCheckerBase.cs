@@ -95,7 +95,7 @@ public abstract class SlimSystemIdleCheckerBase : IDisposable
 
 		if (handler != null)
 		{
-			handler(this, EventArgs.Empty);
+			handler(this, System.EventArgs.Empty);
 		}
 	}
 
@@ -105,7 +105,7 @@ public abstract class SlimSystemIdleCheckerBase : IDisposable
 
 		if (handler != null)
 		{
-			handler(this, EventArgs.Empty);
+			handler(this, System.EventArgs.Empty);
 		}
 	}
 }

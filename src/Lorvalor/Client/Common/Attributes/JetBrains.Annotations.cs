@@ -9,6 +9,13 @@ namespace Lorvalor.Client.Common.Attributes {
     }
 
     /// <summary>
+    /// Indicates that the value of marked element could never be <c>null</c>
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Field | AttributeTargets.Delegate)]
+    public sealed class NotNullAttribute : Attribute {
+    }
+
+    /// <summary>
     /// Indicates that marked parameter takes the name of a parameter of the calling method
     /// </summary>
     [AttributeUsage(AttributeTargets.Parameter)]

@@ -1,0 +1,9 @@
+namespace Lorvalor.Client.Common.Attributes.Enums
+{
+    public enum SafetyKind
+    {
+        ThreadSafe,
+        OnlyMainThread,
+        Dispatched
+    }
+}

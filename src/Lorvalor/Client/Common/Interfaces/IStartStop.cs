@@ -1,0 +1,9 @@
+namespace Lorvalor.Client.Common.Interfaces
+{
+    public interface IStartStop
+    {
+        bool Start();
+
+        void Stop();
+    }
+}
