@@ -35,13 +35,10 @@ namespace Lorvalor.Client.Common.Shared.Tests
         [Fact]
         public async Task HttpSourceArrivesWholeWithProgress()
         {
-            var port = FreePort();
-            using (var listener = new HttpListener())
+            using (var listener = Listen(out var source))
             {
-                listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-                listener.Start();
                 var states = new List<DownloadState>();
-                var result = _downloader.Download(new Uri("http://127.0.0.1:" + port + "/file.bin"), Target, null);
+                var result = _downloader.Download(source, Target, null);
                 result.State.Subscribe(states.Add);
 
                 var context = listener.GetContext();
@@ -54,6 +51,42 @@ namespace Lorvalor.Client.Common.Shared.Tests
                 Assert.IsType<DownloadFinishedState>(states.Last());
                 Assert.Equal(100, states[states.Count - 2].PercentDone);
                 Assert.True(states.Count(state => state.PercentDone < 100) >= 2);
+            }
+        }
+
+        [Fact]
+        public async Task HttpSourceGetsTheCredentials()
+        {
+            using (var listener = Listen(out var source))
+            {
+                listener.AuthenticationSchemes = AuthenticationSchemes.Basic;
+                var context = listener.GetContextAsync();
+                var result = _downloader.Download(source, Target, new NetworkCredential("user", "secret"));
+
+                await Task.WhenAny(context, result.Task);
+                Assert.True(context.IsCompleted, "no request came with the credentials");
+                Assert.Equal("secret", ((HttpListenerBasicIdentity) context.Result.User.Identity).Password);
+                context.Result.Response.Close(_data, false);
+                Assert.True(await result.Task);
+            }
+        }
+
+        [Fact]
+        public async Task TruncatedHttpSourceGivesFalseAndLeavesTheTarget()
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(Target.LocalPath));
+            File.WriteAllBytes(Target.LocalPath, new byte[] { 1 });
+            using (var listener = Listen(out var source))
+            {
+                var result = _downloader.Download(source, Target, null);
+
+                var context = listener.GetContext();
+                context.Response.ContentLength64 = _data.Length;
+                context.Response.OutputStream.Write(_data, 0, _data.Length / 2);
+                context.Response.Abort();
+
+                Assert.False(await result.Task);
+                Assert.Equal(new byte[] { 1 }, File.ReadAllBytes(Target.LocalPath));
             }
         }
 
@@ -77,13 +110,17 @@ namespace Lorvalor.Client.Common.Shared.Tests
             Assert.Null(unknownSize.PredictedRemainingTime);
         }
 
-        private static int FreePort()
+        private static HttpListener Listen(out Uri source)
         {
             var probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             var port = ((IPEndPoint) probe.LocalEndpoint).Port;
             probe.Stop();
-            return port;
+            var listener = new HttpListener();
+            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            listener.Start();
+            source = new Uri("http://127.0.0.1:" + port + "/file.bin");
+            return listener;
         }
     }
 }

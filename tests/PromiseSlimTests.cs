@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Concurrent;
 using System.Threading;
 using Lorvalor.Client.Common.Shared.Async;
@@ -39,6 +40,24 @@ namespace Lorvalor.Client.Common.Shared.Tests
 
             Assert.True(done.Wait(5000));
             Assert.Equal(new[] { 42, 43 }, results);
+        }
+
+        [Fact]
+        public void GenericThenAfterAFailedFunctionThrowsItsError()
+        {
+            var gate = new ManualResetEventSlim();
+            var promise = new PromiseSlim<int>(() => { gate.Wait(); throw new InvalidOperationException(); });
+
+            promise.Then(result => { });
+            gate.Set();
+            AggregateException error = null;
+            SpinWait.SpinUntil(() =>
+            {
+                try { promise.Then(result => { }); } catch (AggregateException e) { error = e; }
+                return error != null;
+            }, 5000);
+
+            Assert.IsType<InvalidOperationException>(error?.InnerException);
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Diagnostics;
 using System.Threading;
+using System.Threading.Tasks;
 using Lorvalor.Client.Common.Shared.SystemIdleChecker;
 using Xunit;
 using Timer = Lorvalor.Client.Common.Shared.GlobalTimer.GlobalTimer;
@@ -44,6 +45,32 @@ namespace Lorvalor.Client.Common.Shared.Tests
                 }
                 Assert.Equal(before + 2, Timer.InstancesCount);
             }
+            Assert.Equal(before, Timer.InstancesCount);
+        }
+
+        [Fact]
+        public void EachInstanceFiresAtItsOwnInterval()
+        {
+            var shortFires = 0;
+            var longFires = 0;
+            using (var shortTimer = new Timer(50))
+            using (var longTimer = new Timer(200))
+            {
+                shortTimer.Elapsed += (sender, args) => Interlocked.Increment(ref shortFires);
+                longTimer.Elapsed += (sender, args) => Interlocked.Increment(ref longFires);
+
+                Assert.True(SpinWait.SpinUntil(() => Volatile.Read(ref longFires) >= 3, 5000));
+                Assert.True(Volatile.Read(ref shortFires) >= 9, shortFires + " short, " + longFires + " long");
+            }
+        }
+
+        [Fact]
+        public void InstancesComeAndGoOnManyThreads()
+        {
+            var before = Timer.InstancesCount;
+
+            Parallel.For(0, 20000, i => new Timer(i % 100 + 1).Dispose());
+
             Assert.Equal(before, Timer.InstancesCount);
         }
     }

@@ -123,7 +123,7 @@ namespace Lorvalor.Client.Common.Shared.Async
 				Action<T> action;
 				lock (_thensLock)
 				{
-					if (_thens != null && _thens.Count > 0)
+					if (_thens != null && _thens.Count > 0 && task.Status == TaskStatus.RanToCompletion)
 					{
 						action = _thens.Dequeue();
 					}

@@ -56,7 +56,8 @@ namespace Lorvalor.Client.Common.Shared.Debug
 			{
 
 
-				if (reference.IsAlive == false)
+				var target = reference.Target;
+				if (target == null)
 				{
 					lock (REFERENCES)
 					{
@@ -66,7 +67,7 @@ namespace Lorvalor.Client.Common.Shared.Debug
 				else
 				{
 					InstanceInfo instanceInfo = null;
-					var children = TryGetPropertyValue("Children.Count", reference.Target);
+					var children = TryGetPropertyValue("Children.Count", target);
 					if (children != null)
 					{
 						instanceInfo = new InstanceInfo { MediaInfo = "Children: " + children };
@@ -74,14 +75,14 @@ namespace Lorvalor.Client.Common.Shared.Debug
 
 
 
-					var mediumId = TryGetPropertyValue("Medium.Id", reference.Target);
-					var mediumUri = TryGetPropertyValue("Medium.MediumUri", reference.Target);
+					var mediumId = TryGetPropertyValue("Medium.Id", target);
+					var mediumUri = TryGetPropertyValue("Medium.MediumUri", target);
 					if (mediumId != null && mediumUri != null)
 					{
 						instanceInfo = new InstanceInfo { MediaInfo = mediumId + ": " + mediumUri };
 					}
 					
-					var type = reference.Target.GetType();
+					var type = target.GetType();
 					if (result.ContainsKey(type) == false)
 					{
 

@@ -39,7 +39,7 @@ namespace Lorvalor.Client.Common.Shared.EventArgs
 
 		public override string ToString()
 		{
-			return string.Format("{0}: {1}% {2} {3}", nameof(LoadingStateChangedEventArgs), Progress / 100,
+			return string.Format("{0}: {1}% {2} {3}", nameof(LoadingStateChangedEventArgs), Progress,
 				IsIndeterminate ? "indeterminated" : "determinated",
 				IsInProgress ? "in progress" : "finished");
 		}

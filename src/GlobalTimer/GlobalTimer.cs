@@ -12,6 +12,7 @@ namespace Lorvalor.Client.Common.Shared.GlobalTimer
     private static readonly Timer STATIC_TIMER = new Timer();
 
     private readonly TimeSpan _interval;
+    private double _sinceElapsed;
 
     #endregion
 
@@ -46,19 +47,22 @@ namespace Lorvalor.Client.Common.Shared.GlobalTimer
     {
       _interval = interval;
 
-      INSTANCES.Add(this);
-
-      STATIC_TIMER.Elapsed += STATIC_TIMER_Elapsed;
-
-      var newInterval = RecalcInterval();
-      if ((newInterval == null) || (newInterval.Value.Ticks <= 0))
+      lock (STATIC_TIMER)
       {
-        STATIC_TIMER.Enabled = false;
-      }
-      else
-      {
-        STATIC_TIMER.Enabled = true;
-        STATIC_TIMER.Interval = newInterval.Value.TotalMilliseconds;
+        INSTANCES.Add(this);
+
+        STATIC_TIMER.Elapsed += STATIC_TIMER_Elapsed;
+
+        var newInterval = RecalcInterval();
+        if ((newInterval == null) || (newInterval.Value.Ticks <= 0))
+        {
+          STATIC_TIMER.Enabled = false;
+        }
+        else
+        {
+          STATIC_TIMER.Enabled = true;
+          STATIC_TIMER.Interval = newInterval.Value.TotalMilliseconds;
+        }
       }
     }
 
@@ -68,13 +72,20 @@ namespace Lorvalor.Client.Common.Shared.GlobalTimer
 
     public void Dispose()
     {
-      INSTANCES.Remove(this);
-      STATIC_TIMER.Elapsed -= STATIC_TIMER_Elapsed;
-
-      var newInterval = RecalcInterval();
-      if ((newInterval == null) || (newInterval.Value.Ticks <= 0))
+      lock (STATIC_TIMER)
       {
-        STATIC_TIMER.Enabled = false;
+        INSTANCES.Remove(this);
+        STATIC_TIMER.Elapsed -= STATIC_TIMER_Elapsed;
+
+        var newInterval = RecalcInterval();
+        if ((newInterval == null) || (newInterval.Value.Ticks <= 0))
+        {
+          STATIC_TIMER.Enabled = false;
+        }
+        else
+        {
+          STATIC_TIMER.Interval = newInterval.Value.TotalMilliseconds;
+        }
       }
     }
 
@@ -97,6 +108,12 @@ namespace Lorvalor.Client.Common.Shared.GlobalTimer
 
     private void STATIC_TIMER_Elapsed(object sender, ElapsedEventArgs e)
     {
+      _sinceElapsed += STATIC_TIMER.Interval;
+      if (_sinceElapsed < _interval.TotalMilliseconds)
+      {
+        return;
+      }
+      _sinceElapsed -= _interval.TotalMilliseconds;
       OnElapsed(e);
     }
 

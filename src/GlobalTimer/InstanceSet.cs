@@ -46,7 +46,7 @@ namespace Lorvalor.Client.Common.Shared.GlobalTimer
     {
       lock (_instances)
       {
-        return _instances.GetEnumerator();
+        return new List<T>(_instances).GetEnumerator();
       }
     }
 

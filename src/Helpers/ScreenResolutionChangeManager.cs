@@ -32,6 +32,7 @@ namespace Lorvalor.Client.Common.Shared.Helpers
         public void Dispose()
         {
             SystemEvents.DisplaySettingsChanged  -= SystemEventsOnDisplaySettingsChanged;
+            _debounceDisp?.Dispose();
         }
 
         private static bool Same(List<ScreenInfo> a, List<ScreenInfo> b)

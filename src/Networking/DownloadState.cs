@@ -19,7 +19,7 @@ namespace Lorvalor.Client.Common.Shared.Networking
             get
             {
                 if (!TotalSizeBytes.HasValue) return null;
-                if (DownloadedBytes >= TotalSizeBytes.Value) return TimeSpan.FromTicks(0);
+                if (TotalDownloadedBytes >= TotalSizeBytes.Value) return TimeSpan.FromTicks(0);
 
                 var dlvblDenom = (double) TotalDownloadedBytes/TimeElapsed.Ticks;
                 return TimeSpan.FromTicks((long) Math.Floor(TotalSizeBytes.Value/dlvblDenom) - TimeElapsed.Ticks);

@@ -70,6 +70,7 @@ namespace Lorvalor.Client.Common.Shared.Networking {
 
                                     WebDownload downloader = new WebDownload(_cookieContainer);
                                     downloader.Timeout = timeout;
+                                    downloader.Credentials = creds;
                                     
                                     //Get stream and download source
                                     using (Stream webstream = downloader.OpenRead(source)) {
@@ -97,6 +98,9 @@ namespace Lorvalor.Client.Common.Shared.Networking {
                                                 filestream.Write(buff, 0, bytesRead);
                                                 subj.OnNext(new DownloadState(bytesTotal, bytesRead, filestream.Position, DateTime.Now - subStartTime));
                                             }
+                                            //A truncated download must not replace the target
+                                            if (bytesTotal.HasValue && filestream.Position != bytesTotal.Value)
+                                                throw new IOException("Downloaded " + filestream.Position + " of " + bytesTotal + " bytes.");
                                             subj.OnNext(new DownloadFinishedState());
                                         }
                                     }
@@ -140,6 +144,7 @@ namespace Lorvalor.Client.Common.Shared.Networking {
                             }
                             finally {
                                 isDownloading = false;
+                                subj.OnCompleted();
                             }
                             isDownloading = false;
                             return retVal;
@@ -147,6 +152,7 @@ namespace Lorvalor.Client.Common.Shared.Networking {
                         Logger?.Error(this, "Pokus o download v dobe kdy uz jiny probiha.");
                     }
                 }
+                subj.OnCompleted();
                 return false;
             }), subj);
         }

@@ -19,7 +19,7 @@ public class LocalReport
 
 	public override string ToString()
 	{
-		var sTimezone = $"{TimezoneName}; UTC+{TimeOffset.Hours:D2}:{TimeOffset.Minutes:D2}";
+		var sTimezone = $"{TimezoneName}; UTC{(TimeOffset < TimeSpan.Zero ? "-" : "+")}{Math.Abs(TimeOffset.Hours):D2}:{Math.Abs(TimeOffset.Minutes):D2}";
 		var culture = $"{Culture} ({UiCulture})";
 		return $"Timezone: {sTimezone}, Culture: {culture}";
 	}

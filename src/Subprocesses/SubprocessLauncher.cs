@@ -43,6 +43,8 @@ namespace Lorvalor.Client.Common.Shared.Subprocesses
       var guid = Guid.NewGuid().ToString();
       _pipe = new SubprocessPipeServer(guid, PipeMessageReceived);
       var arguments = "--type=" + _type + " --pipe=" + _pipe.PipeName;
+      _process?.Dispose();
+      _process = null;
       try
       {
         _process = Process.Start(Assembly.GetEntryAssembly().Location, arguments);

@@ -50,14 +50,19 @@ public class ResponsiveMargin : Border
 
 	protected override Size MeasureOverride(Size constraint)
 	{
+		if (Child == null)
+		{
+			return new Size();
+		}
+
 		constraint.Height = Math.Min(constraint.Height, double.MaxValue);
 		constraint.Width = Math.Min(constraint.Width, double.MaxValue);
 
 		var size = CalcChildSize(constraint);
 		Child.Measure(size);
 		var desired = new Size(Child.DesiredSize.Width / ScaleX, Child.DesiredSize.Height / ScaleY);
-		desired.Width = Math.Min(desired.Width, MAX_SIZE);
-		desired.Height = Math.Min(desired.Height, MAX_SIZE);
+		desired.Width = double.IsNaN(desired.Width) ? 0 : Math.Min(desired.Width, MAX_SIZE);
+		desired.Height = double.IsNaN(desired.Height) ? 0 : Math.Min(desired.Height, MAX_SIZE);
 		return desired;
 	}
 
@@ -67,7 +72,7 @@ public class ResponsiveMargin : Border
 
 		var xOffset = (finalSize.Width - size.Width) / 2.0;
 		var yOffset = (finalSize.Height - size.Height) / 2.0;
-		Child.Arrange(new Rect(new Point(xOffset, yOffset), size));
+		Child?.Arrange(new Rect(new Point(xOffset, yOffset), size));
 
 		return finalSize;
 	}

@@ -25,6 +25,10 @@ public class ColorHexToColorConverter : IValueConverter
 		{
 			return null;
 		}
+		catch (FormatException)
+		{
+			return null;
+		}
 	}
 
 	public virtual object ConvertBack(object value, Type targetType,

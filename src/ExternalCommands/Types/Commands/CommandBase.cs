@@ -38,7 +38,7 @@ namespace Lorvalor.Client.Common.Shared.ExternalCommands.Types.Commands
                 try
                 {
                     Process.Start(
-                        new ProcessStartInfo(commandName, args) { WindowStyle = ProcessWindowStyle.Hidden });
+                        new ProcessStartInfo(commandName, args) { WindowStyle = ProcessWindowStyle.Hidden })?.Dispose();
                     logger.Debug(this, String.Format("Starting external command -> {0} {1}", commandName, args));
                     result.Status = CommandStatus.OK;
                 }
