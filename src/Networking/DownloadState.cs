@@ -21,8 +21,8 @@ namespace Lorvalor.Client.Common.Shared.Networking
                 if (!TotalSizeBytes.HasValue) return null;
                 if (TotalDownloadedBytes >= TotalSizeBytes.Value) return TimeSpan.FromTicks(0);
 
-                var dlvblDenom = (double) TotalDownloadedBytes/TimeElapsed.Ticks;
-                return TimeSpan.FromTicks((long) Math.Floor(TotalSizeBytes.Value/dlvblDenom) - TimeElapsed.Ticks);
+                var bytesPerTick = (double) TotalDownloadedBytes/TimeElapsed.Ticks;
+                return TimeSpan.FromTicks((long) Math.Floor(TotalSizeBytes.Value/bytesPerTick) - TimeElapsed.Ticks);
             }
         }
 
