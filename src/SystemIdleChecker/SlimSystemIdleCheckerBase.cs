@@ -66,14 +66,14 @@ public abstract class SlimSystemIdleCheckerBase : IDisposable
 	protected SlimSystemIdleCheckerBase(TimeSpan checkPeriod)
 	{
 		_checkTimer = new Lorvalor.Client.Common.Shared.GlobalTimer.GlobalTimer(checkPeriod);
-		_checkTimer.Elapsed += CheckCheckTimerElapsed;
+		_checkTimer.Elapsed += CheckTimerElapsed;
 	}
 
 	public void Dispose()
 	{
 		if (_checkTimer != null)
 		{
-			_checkTimer.Elapsed -= CheckCheckTimerElapsed;
+			_checkTimer.Elapsed -= CheckTimerElapsed;
 		}
 
 		if (_checkTimer != null)
@@ -84,7 +84,7 @@ public abstract class SlimSystemIdleCheckerBase : IDisposable
 		_checkTimer = null;
 	}
 
-	private void CheckCheckTimerElapsed(object sender, ElapsedEventArgs elapsedEventArgs)
+	private void CheckTimerElapsed(object sender, ElapsedEventArgs elapsedEventArgs)
 	{
 		CheckSystemIdleTime();
 	}
