@@ -106,15 +106,15 @@ namespace Lorvalor.Client.Common.Shared.Networking {
                                     }
                                 } else {
                                     //Downloading via file
-                                    using (FileStream filestream = new FileStream(source.LocalPath, FileMode.Open, FileAccess.Read)) {
+                                    using (FileStream sourceStream = new FileStream(source.LocalPath, FileMode.Open, FileAccess.Read)) {
                                         //Open filestream to save the content
-                                        using (FileStream filestream2 = new FileStream(targetTmpUri.LocalPath, FileMode.Create)) {
+                                        using (FileStream targetStream = new FileStream(targetTmpUri.LocalPath, FileMode.Create)) {
                                             int bytesRead = -1;
                                             byte[] buff = new byte[downloadBufferSize];
                                             while (bytesRead != 0) {
-                                                bytesRead = filestream.Read(buff, 0, downloadBufferSize);
-                                                filestream2.Write(buff, 0, bytesRead);
-                                                subj.OnNext(new DownloadState(bytesTotal, bytesRead, filestream2.Position, DateTime.Now - subStartTime));
+                                                bytesRead = sourceStream.Read(buff, 0, downloadBufferSize);
+                                                targetStream.Write(buff, 0, bytesRead);
+                                                subj.OnNext(new DownloadState(bytesTotal, bytesRead, targetStream.Position, DateTime.Now - subStartTime));
                                             }
                                             subj.OnNext(new DownloadFinishedState());
                                         }
