@@ -10,7 +10,7 @@ namespace Lorvalor.Client.Common.Shared.Helpers
 {
     public class ScreenResolutionChangeManager : IDisposable
     {
-        private const int EXIT_AFTER_RCHANGE = 25;
+        private const int EXIT_AFTER_RESOLUTION_CHANGE = 25;
 
         private static readonly TimeSpan CHANGE_DEBOUNCE = TimeSpan.FromSeconds(10);
 
@@ -72,7 +72,7 @@ namespace Lorvalor.Client.Common.Shared.Helpers
             _logger?.Info(this, "Exiting the app (resolution change).");
             System.Windows.Application.Current?.Dispatcher.BeginInvoke(new Action(() =>
             {
-                System.Windows.Application.Current.Shutdown(EXIT_AFTER_RCHANGE);
+                System.Windows.Application.Current.Shutdown(EXIT_AFTER_RESOLUTION_CHANGE);
             }));
         }
     }
