@@ -16,10 +16,9 @@ public class CompleteSettingsReport
 
 	public override string ToString()
 	{
-		var sCreatedAt = string.Format("{0}",
-												Created?.ToString(DATE_FORMAT, CultureInfo.CurrentCulture) ?? "(unknown)");
-		var sCreatedBy = $"{Updated?.ToString(DATE_FORMAT, CultureInfo.CurrentCulture) ?? "(unknown)"}";
-		return $"Created: {sCreatedAt}, Updated: {sCreatedBy}";
+		var sCreatedAt = Created?.ToString(DATE_FORMAT, CultureInfo.CurrentCulture) ?? "(unknown)";
+		var sUpdatedAt = Updated?.ToString(DATE_FORMAT, CultureInfo.CurrentCulture) ?? "(unknown)";
+		return $"Created: {sCreatedAt}, Updated: {sUpdatedAt}";
 	}
 }
 }
