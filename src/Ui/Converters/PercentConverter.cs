@@ -10,17 +10,17 @@ public class PercentConverter : IValueConverter
 	{
 		if (value is int?)
 		{
-			return ((int?) value).Value / 100.0;
+			return (int) value / 100.0;
 		}
 
 		if (value is long?)
 		{
-			return ((long?) value).Value / 100.0;
+			return (long) value / 100.0;
 		}
 
 		if (value is double?)
 		{
-			return ((double?) value).Value / 100.0;
+			return (double) value / 100.0;
 		}
 
 		throw new NotSupportedException();
